@@ -27,7 +27,7 @@ public partial class TopDeck : IDisposable
     public List<DeckArchetype> AllItem = new();
 
     [Inject]
-    private IPersistentComponentState ApplicationState { get; set; } = default!;
+    private PersistentComponentState ApplicationState { get; set; } = default!;
     [Inject]
     private NavigationManager NavigationManager { get; set; } = default!;
     [Inject]

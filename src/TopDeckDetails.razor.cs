@@ -20,9 +20,10 @@ namespace TopDeckPage
     /// URL is a meta-duelist one and in Vietnamese otherwise, and loaded data is carried across
     /// prerendering.
     /// </summary>
+    [Route("/gameplay/{gameplay}/topdeck/{name}")]
     public class TopDeckDetails : ComponentBase, IDisposable
     {
-        [Inject] private IPersistentComponentState ApplicationState { get; set; } = default!;
+        [Inject] private PersistentComponentState ApplicationState { get; set; } = default!;
         [Inject] private ITopDeckService _topDeckService { get; set; }
         [Inject] private IArchetypeService _archetypeService { get; set; }
         [Inject] private IImageService _imageService { get; set; }
