@@ -61,9 +61,9 @@ public partial class TopDeck : IDisposable
 
     private async Task OnLoadSearchGuide(LoadDataArgs args)
     {
-        // Null Filter means the load was not a typed search, so the current lists stay as they
-        // are.
-        if (args.Filter != null)
+        // Null Filter means the load was not a typed search, and a null AllItem an unknown
+        // gameplay, so the current lists stay as they are.
+        if (args.Filter != null && AllItem != null)
         {
             StateHasChanged();
             search = args.Filter;
@@ -107,16 +107,17 @@ public partial class TopDeck : IDisposable
 
     protected override async Task OnParametersSetAsync()
     {
-        // Registered on every parameter set, so a later call overwrites the field and only the
-        // last subscription is disposed in Dispose.
+        // Registered on every parameter set, so the earlier subscription is disposed before the
+        // field is overwritten, and Dispose removes the only one left.
+        persistingSubscription.Dispose();
         persistingSubscription =
             ApplicationState.RegisterOnPersisting(Persist);
-        // Prerendered state is used only when both game and AllItem were persisted; if either is
-        // missing, both are fetched again through GetData.
+        // Prerendered state is used only when both game and AllItem were persisted and AllItem is
+        // not the null of an unknown gameplay; otherwise both are fetched again through GetData.
         var isHaveGame = ApplicationState.TryTakeFromJson<GameplayTypeV2>(nameof(game), out var _game);
         var isHaveAll = ApplicationState.TryTakeFromJson<List<DeckArchetype>>(nameof(AllItem), out var _item);
         IsSelroRel = NavigationManager.Uri.IsSelroRel();
-        if (isHaveGame && isHaveAll)
+        if (isHaveGame && isHaveAll && _item != null)
         {
             IsLoading = false;
             game = _game;

@@ -75,7 +75,8 @@ namespace TopDeckPage
         {
             // Registers the callback that writes AllItem and deckArchetype into persisted state
             // when prerendering ends, so the interactive render can reuse them instead of calling
-            // the services twice.
+            // the services twice. The one an earlier parameter set registered is disposed first.
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
             // Both keys must be restored for the fast path; if only one comes back, the whole page
             // is fetched again through GetData.
@@ -411,9 +412,9 @@ namespace TopDeckPage
                 builder.AddContent(100, TotalPage);
                 builder.CloseElement();
                 builder.CloseElement();
-                // A leading ellipsis appears when page 1 is more than two pages before the current
-                // page, e.g. current page 4 with page 1 hidden.
-                if (CurrentPage - 2 > 1)
+                // From 6 pages up, a leading ellipsis appears when page 1 is more than two pages
+                // before the current page, e.g. current page 4 with page 1 hidden.
+                if (TotalPage >= 6 && CurrentPage - 2 > 1)
                 {
                     builder.AddMarkupContent(101, "<li class=\"page-item d-none d-sm-block\"><a class=\"page-link\">...</a></li>");
                 }
@@ -477,9 +478,9 @@ namespace TopDeckPage
                         }
                     }
                 }
-                // A trailing ellipsis appears when more than two pages follow the current one,
-                // e.g. current page 2 of 6.
-                if (CurrentPage + 2 < TotalPage)
+                // From 6 pages up, a trailing ellipsis appears when more than two pages follow the
+                // current one, e.g. current page 2 of 6.
+                if (TotalPage >= 6 && CurrentPage + 2 < TotalPage)
                 {
                     builder.AddMarkupContent(128, "<li class=\"page-item d-none d-sm-block\"><a class=\"page-link\">...</a></li>");
                 }

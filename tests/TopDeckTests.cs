@@ -79,12 +79,19 @@ public class TopDeckTests : PageTest
     }
 
     [Fact]
-    public void UnknownGameplayShowsNotFoundUnderTheSlugsTitle()
+    public async Task UnknownGameplayShowsNotFoundUnderTheSlugsTitle()
     {
         var cut = RenderPage("no-such-game");
 
         cut.FindComponent<_404>();
         Assert.Empty(Names(cut));
+        Assert.Equal("Deck Mẫu no-such-game | Tham khảo bộ bài mẫu", cut.Instance.Title);
+
+        // The circuit, after prerendering persisted the null list, shows the same, and a search leaves it so.
+        State.TriggerOnPersisting();
+        cut = RenderPage("no-such-game");
+        await cut.InvokeAsync(() => cut.FindComponent<RadzenAutoComplete>().Instance.LoadData.InvokeAsync(new LoadDataArgs { Filter = "ember" }));
+        cut.FindComponent<_404>();
         Assert.Equal("Deck Mẫu no-such-game | Tham khảo bộ bài mẫu", cut.Instance.Title);
     }
 
