@@ -80,17 +80,17 @@ namespace TopDeckPage
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
             // Both keys must be restored for the fast path; if only one comes back, the whole page
             // is fetched again through GetData.
-            bool restoredAround = ApplicationState.TryTakeFromJson<List<Deck>>(nameof(AllItem), out var restoredAllItem);
-            bool restored = ApplicationState.TryTakeFromJson<DeckArchetype>(nameof(deckArchetype), out var restoreddeckArchetype);
+            bool hasAllItem = ApplicationState.TryTakeFromJson<List<Deck>>(nameof(AllItem), out var restoredAllItem);
+            bool hasDeckArchetype = ApplicationState.TryTakeFromJson<DeckArchetype>(nameof(deckArchetype), out var restoredDeckArchetype);
             // Must run before the restored branch builds the metadata, because the language choice
             // depends on it.
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
-            if (restoredAround && restored)
+            if (hasAllItem && hasDeckArchetype)
             {
                 IsLoading = false;
                 IsDownloading = false;
                 AllItem = restoredAllItem;
-                deckArchetype = restoreddeckArchetype;
+                deckArchetype = restoredDeckArchetype;
                 // A restore always starts on page 1, whatever page was showing before.
                 itemList = AllItem.Take(PageSize).ToList();
                 // With fewer decks than PageSize everything fits on one page, including the empty
