@@ -144,8 +144,7 @@ namespace TopDeckPage
         {
             if (pageNumber != 1)
             {
-                int Extensions = (pageNumber - 1) * PageSize;
-                itemList = AllItem.Skip(Extensions).Take(PageSize).ToList();
+                itemList = AllItem.Skip((pageNumber - 1) * PageSize).Take(PageSize).ToList();
                 CurrentPage = pageNumber;
             }
             else
