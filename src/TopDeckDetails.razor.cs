@@ -333,14 +333,14 @@ namespace TopDeckPage
             builder.AddAttribute(55, "class", "col-12");
             // The hidden logo image is only a trigger: its onload runs showFirstDeckView() in the
             // browser once the deck list is in the DOM.
-            if (itemList != null && CollectionExtension.Any(itemList))
+            if (itemList != null && itemList.Any())
             {
                 builder.OpenElement(56, "img");
                 builder.AddAttribute(57, "class", "d-none");
                 builder.AddAttribute(58, "src", StringExtension.GetLogo(NavigationManager.BaseUri));
                 builder.AddAttribute(59, "onload", "showFirstDeckView()");
                 builder.CloseElement();
-                foreach (var deck in CollectionExtension.SpanLoop(itemList))
+                foreach (var deck in itemList.SpanLoop())
                 {
                     builder.OpenElement(60, "div");
                     builder.AddAttribute(61, "class", "row mt-2 mb-2");
@@ -367,7 +367,7 @@ namespace TopDeckPage
             builder.AddAttribute(73, "class", "col-md-6");
             // The pager and "all decks" button appear only when the current page has at least one
             // deck. Unlike the check above, this one assumes itemList is not null.
-            if (CollectionExtension.Any(itemList))
+            if (itemList.Any())
             {
                 builder.OpenElement(74, "nav");
                 builder.AddAttribute(75, "class", "d-flex justify-content-between");
